@@ -251,14 +251,13 @@ namespace Welririx.Resources
 				// are returned. A null status throws here.
 				if (sStatus.CompareTo("Active") == 0)
 				{
-					// Active is meant to match rows whose expire date is null, and Expired to
-					// match IS "null"; the IN and IS operators are passed straight to the data
-					// layer.
-					oWhere.Add(new IDOperativeByCommonID("Resources", "BudgetNumber.ExpireDate",ComparisonOperator.IN,"null"));
+					// Active matches rows whose expire date is null, and Expired rows that have
+					// one.
+					oWhere.Add(new IDOperativeByCommonID("Resources", "BudgetNumber.ExpireDate",ComparisonOperator.IS,"null"));
 				}
 				else if (sStatus.CompareTo("Expired") == 0)
 				{
-					oWhere.Add(new IDOperativeByCommonID("Resources", "BudgetNumber.ExpireDate",ComparisonOperator.IS,"null"));
+					oWhere.Add(new IDOperativeByCommonID("Resources", "BudgetNumber.ExpireDate",ComparisonOperator.IsNotNull,"null"));
 				}
 
 				return base.PerformSearch(oWhere, substitute);
