@@ -114,6 +114,8 @@ public class Runner : MarshalByRefObject
 	static Result Call(SearchApplet applet, string rule) => (Result)applet.GetType().GetMethod(rule, Type.EmptyTypes).Invoke(applet, null);
 
 	static GridColumn Column(Grid grid, string id) => grid.Columns.First(c => c.ID == id);
+	static List<string> PostedCells(SearchApplet applet, Grid grid) =>
+		applet.VContext.ControlValues.Keys.Cast<string>().Where(k => k.StartsWith(grid.ID + "/")).ToList();
 	static string CellID(Grid grid, string row, string column) => grid.ID + "/" + row + "/" + Column(grid, column).Bind;
 
 	/// <summary>A grid row as posted: the shown values, with the posted cells in their place.</summary>
@@ -134,7 +136,7 @@ public class Runner : MarshalByRefObject
 	Result Click(SearchApplet applet, string rule)
 	{
 		Grid grid = applet.FindGrid();
-		var cells = applet.VContext.ControlValues.Keys.Cast<string>().Where(k => k.StartsWith(grid.ID + "/")).ToList();
+		var cells = PostedCells(applet, grid);
 		var rows = cells.Select(k => k.Split('/')[1]).Distinct().ToList();
 		var state = new GridState();
 		state.AddedRows.AddRange(rows.Where(r => r == "new").Select(r => Row(applet, r)));
@@ -184,7 +186,7 @@ public class Runner : MarshalByRefObject
 		output.AppendLine("columns: " + string.Join(" | ", grid.Columns.Select(c => c.ID + "=" + c.Title)));
 		for (int i = 0; i < grid.Rows.Count; i++)
 			output.AppendLine((i + 1) + ": " + string.Join(" | ", grid.Rows[i].Select(Text)));
-		foreach (string key in active.VContext.ControlValues.Keys.Cast<string>().Where(k => k.StartsWith(grid.ID + "/")).OrderBy(k => k))
+		foreach (string key in PostedCells(active, grid).OrderBy(k => k))
 			output.AppendLine("cell " + key.Substring(grid.ID.Length + 1) + " = " + Text(active.VContext.ControlValues[key]));
 	}
 }
