@@ -649,8 +649,7 @@ namespace Welririx.Resources
 				if(oResult.IsSuccess && !oResult.IsNoDataFound)
 				{
 					oBudgetNumber.ExpireDate = ExpirationDate;
-					// The result of Update is not added to oResult.
-					oBudgetNumber.Update();
+					oResult += oBudgetNumber.Update();
 				}
 
 				return oResult;

@@ -280,7 +280,7 @@ namespace Welririx.Resources
 
 					result += PerformSearch();
 				}
-				else			
+				else if (result.IsSuccess)
 				{
 				
 					DeleteRecord();
