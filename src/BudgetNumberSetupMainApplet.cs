@@ -37,8 +37,7 @@ namespace Welririx.Resources
 		public struct ResultCodesApplet
 		{
 			/// <summary>
-			/// CONTROLNotFound is const while the other codes are static fields; the grid error
-			/// path casts it to long before passing it on.
+			/// CONTROLNotFound is const while the other codes are static fields.
 			/// </summary>
 			public const long		CONTROLNotFound						= 3;
 			public static long		NULLComponent						= 0;
@@ -402,14 +401,14 @@ namespace Welririx.Resources
 								// Add the column to the Gridview.
 								oGrid.Columns.Add(oColumn);
 								// Required and ToolTip are set after the column is added to the
-								// grid; the shown code does not show that the order matters.
+								// grid.
 								oColumn.Required				= true;
 								oColumn.ToolTip					= sSegmentNumber;
 							}
 						}
 						else
 						{
-							oResult								+= new Result(this, (long)ResultCodesApplet.CONTROLNotFound, ResultSeverity.Critical, "Grid control could not be referenced in RenderBudgetNumberDetails().");
+							oResult								+= new Result(this, ResultCodesApplet.CONTROLNotFound, ResultSeverity.Critical, "Grid control could not be referenced in RenderBudgetNumberDetails().");
 						}
 					}
 				}
@@ -665,13 +664,12 @@ namespace Welririx.Resources
 
 				if (Page != null)
 				{
-					System.Web.UI.Page oPage		= Page as System.Web.UI.Page;
-					if(oPage != null && oPage.Controls.Count > 0)
+					if(Page.Controls.Count > 0)
 					{
 						// Find the form control...
 						HtmlForm oForm	= null;
 						// The navigation bar is looked up only when the page contains an HtmlForm.
-						foreach (object oControl in oPage.Controls)
+						foreach (object oControl in Page.Controls)
 						{
 							oForm		= oControl as HtmlForm;
 							if (oForm != null)
@@ -684,7 +682,7 @@ namespace Welririx.Resources
 						if (oForm != null)
 						{
 							// Get the navigation bar.
-							NavigationBar oNaviBar		= ((Welririx.UI.Web.Controls.Page)Page).FindNaviBar();
+							NavigationBar oNaviBar		= Page.FindNaviBar();
 							if (oNaviBar != null)
 							{
 								Welririx.UI.Web.Controls.Button oOKButton		= null;
