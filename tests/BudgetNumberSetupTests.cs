@@ -10,8 +10,8 @@ public class HostFixture
 	public readonly Runner Runner = Runner.Start(Src);
 }
 
-/// <summary>Each job run through the example's host, with the real views, on a database made from the schema.</summary>
-public class JobTests : IClassFixture<HostFixture>
+/// <summary>What the two applets do, run through the example's host, with the real views, on a database made from the schema.</summary>
+public class BudgetNumberSetupTests : IClassFixture<HostFixture>
 {
 	static string Day(int days) => DateTime.Today.AddDays(days).ToString("yyyy-MM-dd");
 	static readonly string Segments = "INSERT INTO BudgetSegmentDef VALUES (1, 'Fund', 4), (2, '', 3);"
@@ -23,7 +23,7 @@ public class JobTests : IClassFixture<HostFixture>
 	readonly Runner m_Runner;
 	string m_Database;
 
-	public JobTests(HostFixture host)
+	public BudgetNumberSetupTests(HostFixture host)
 	{
 		m_Runner = host.Runner;
 	}
